@@ -1,0 +1,10 @@
+namespace Survival
+{
+    static class ScreenState
+    {
+        /// <summary>
+        /// Global current screen, read and written without synchronization.
+        /// </summary>
+        public static GameState ScrState;
+    }
+}
