@@ -44,7 +44,7 @@ namespace Survival
             // created.
             if (Options.FullScreen)
             {
-                graphics.ToggleFullScreen();
+                graphics.IsFullScreen = true;
             }
 
             IsMouseVisible = false;
