@@ -11,7 +11,7 @@ using Survival.classes;
 
 namespace Survival
 {
-    public class GameMain : Game
+    public class GameMain : Microsoft.Xna.Framework.Game
     {
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
@@ -20,6 +20,7 @@ namespace Survival
         Vector2 adPosition = new Vector2(0, 728);
 
         TouchCollection last_tc = new TouchCollection();
+        KeyboardState last_keys;
         public GameMain()
         {
             graphics = new GraphicsDeviceManager(this);
@@ -78,9 +79,13 @@ namespace Survival
         {
             GamePadState state = GamePad.GetState(PlayerIndex.One);
             GamePadButtons buttons = state.Buttons;
+            // Without a controller, Escape going down is the Back button.
+            KeyboardState keys = Keyboard.GetState();
+            bool escape = keys.IsKeyDown(Keys.Escape) && !last_keys.IsKeyDown(Keys.Escape);
+            last_keys = keys;
             // Back goes to every layer of the current scene, then returns, so that frame has no
             // scene update, no touch handling and no base.Update.
-            if (buttons.Back == ButtonState.Pressed)
+            if (buttons.Back == ButtonState.Pressed || escape)
             {
                 CCScene crtScene = CCDirector.sharedDirector.GetScene();
                 foreach (CCNode node in crtScene.Children)
@@ -110,6 +115,14 @@ namespace Survival
 
             CCDirector.sharedDirector.GetScene().Update();
             TouchCollection tc = TouchPanel.GetState();
+            // Without a touch panel, the left mouse button is the touch, at the mouse position.
+            if (!TouchPanel.GetCapabilities().IsConnected)
+            {
+                MouseState mouse = Mouse.GetState();
+                tc = mouse.LeftButton == ButtonState.Pressed
+                    ? new TouchCollection(new[] { new TouchLocation(0, TouchLocationState.Pressed, new Vector2(mouse.X, mouse.Y)) })
+                    : new TouchCollection();
+            }
             // A touch starts only when the previous frame had none; any later change while held is
             // a move. Release is not dispatched.
             if(tc.Count != 0 && last_tc.Count == 0) // touch start

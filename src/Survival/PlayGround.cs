@@ -158,9 +158,9 @@ namespace Survival
                 {
                     Retry();
                 }
-                else if (locations[0].Position.X > retryBaseX
+                else if (locations[0].Position.X > backBaseX
                     && locations[0].Position.X < backBaseX + 768 * 1
-                    && locations[0].Position.Y > retryBaseY
+                    && locations[0].Position.Y > backBaseY
                     && locations[0].Position.Y < backBaseY + 128 * 1)
                 {
                     BackToMain();

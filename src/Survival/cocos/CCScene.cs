@@ -1,7 +1,15 @@
 using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace Survival.cocos
 {
+    /// <summary>
+    /// Callback that takes no arguments and returns nothing.
+    /// </summary>
+    public delegate void CallFuncNoArgs();
+
     class CCScene : CCNode
     {
         public CCScene()

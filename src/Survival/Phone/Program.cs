@@ -1,0 +1,13 @@
+namespace Survival
+{
+    static class Program
+    {
+        static void Main()
+        {
+            using (GameMain game = new GameMain())
+            {
+                game.Run();
+            }
+        }
+    }
+}
