@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using System.Windows.Forms;
 using D = System.Drawing;
 using Keys = Microsoft.Xna.Framework.Input.Keys;
 using ButtonState = Microsoft.Xna.Framework.Input.ButtonState;
@@ -114,7 +113,7 @@ namespace Bias
         /// prevDown/isDown pair on each one detects the rising edge.
         /// </summary>
         public static List<KeySinglePress> singlePressKeys;
-        public static Form gameWindow;
+        public static GameWindow gameWindow;
         public static Camera camera;
         public Vector2 startMouse = new Vector2();
         public static float frameTime;
@@ -162,7 +161,6 @@ namespace Bias
         public float elapsedRaining = 0;
 
         public GraphicsDeviceManager graphics;
-        public System.Drawing.Graphics gdiGraphics;
 
         public Button btnInfluence;
 
@@ -313,10 +311,10 @@ namespace Bias
             cameraPosition2D = camera.position;
             map = new Map(Map.mapWidth, Map.mapHeight);
 
-            // The XNA window is wrapped as a Windows Form so Update can compare it with
-            // Form.ActiveForm and skip input while another window has focus.
-            gameWindow = (Form)Form.FromHandle(Window.Handle);
-            gameWindow.Location = new D.Point(0, 0);
+            // The XNA window is kept so it can be placed; Update asks IsActive and skips input
+            // while another window has focus.
+            gameWindow = Window;
+            gameWindow.Position = new Point(0, 0);
 
             IsMouseVisible = true;
 
@@ -454,7 +452,7 @@ namespace Bias
 
             // Mouse and camera handling run only while the game window is focused. Keys and
             // on-screen controls are still polled when it is not.
-            isMainActive = (Form.ActiveForm == gameWindow);
+            isMainActive = IsActive;
 
             prevMouseDown = mouseDown;
 
