@@ -880,10 +880,9 @@ namespace Bias
                     team.XP += animalXP;
                     if (team.level < 9)
                     {
-                        // The number shown in the message multiplies the tree XP by
-                        // natureXPperWood again and rounds it, so it can differ from the XP
-                        // actually added. The animal XP is shown rounded to the nearest 0.5.
-                        int wXP = (int)Math.Round(XP * Team.natureXPperWood);
+                        // The tree XP is shown rounded to a whole number and the animal XP
+                        // rounded to the nearest 0.5.
+                        int wXP = (int)Math.Round(XP);
                         float aXP = ((int)Math.Round(animalXP * 2)) / 2.0f;
                         string XPmessage = "You got " + wXP  + " XP for your " + numTrees + " trees and " + aXP + " XP for your " + numAnimals + " animals";
                         messages.addMessage(XPmessage, Color.White, 5);
@@ -895,7 +894,8 @@ namespace Bias
             }
             else if(team.teamType == TeamType.Industry)
             {
-                
+                // Industry XP comes from the trucks' deliveries; it turns into levels here.
+                checkXP();
             }
             else if(team.teamType == TeamType.Nomads)
             {
@@ -1065,17 +1065,15 @@ namespace Bias
                             {
                                 MapManager.woodResource.resources.Add(res.id, res);
                                 
-                                // woodSpreadWidth is 4 × tileSize and is used both as a tile span
-                                // around the click and as a world-unit radius. The two only agree
-                                // when tileSize is 1.
+                                // Forest spreads within woodSpreadWidth / 2 world units of the
+                                // tree, that is 2 tiles, kept inside the map.
                                 int woodSpreadWidth = (4 * Map.tileSize);
-                                for (int y = tileY - woodSpreadWidth/2; y <= (tileY + woodSpreadWidth/2); y++)
+                                int spreadTiles = woodSpreadWidth / 2 / Map.tileSize;
+                                for (int y = Math.Max(tileY - spreadTiles, 0); y <= Math.Min(tileY + spreadTiles, Map.mapHeight - 1); y++)
                                 {
-                                    for (int x = tileX - woodSpreadWidth/2; x <= (tileX + woodSpreadWidth/2); x++)
+                                    for (int x = Math.Max(tileX - spreadTiles, 0); x <= Math.Min(tileX + spreadTiles, Map.mapWidth - 1); x++)
                                     {
                                         float dist = Vector2.Distance(res.position, new Vector2(x * Map.tileSize, y * Map.tileSize));
-                                        // The tile index is not bounds-checked, so a tree placed
-                                        // near the map edge reads outside the map arrays.
                                         Color tileColour = map.tiles[x + y * Map.mapWidth];
                                         if (dist < woodSpreadWidth/2 && tileColour == Color.Green)
                                         {

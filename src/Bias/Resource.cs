@@ -87,8 +87,7 @@ namespace Bias
                 scale = 0.5f;
             }
 
-            // col is taken before colour is changed below, so this draw uses the colour from the
-            // previous frame.
+            // Each frame starts from the type's base colour in colour, which stays unchanged.
             Color col = colour;
 
             float colourLevel = Bias.colourLevel;
@@ -97,11 +96,11 @@ namespace Bias
             {
                 // A watered value of 0 keeps the base colour and 1 turns it fully white.
                 colourLevel = watered;
-                colour = Color.Lerp(colour, Color.White, colourLevel);
+                col = Color.Lerp(colour, Color.White, colourLevel);
             }
             else if (type == ResourceType.Food)
             {
-                colour = Color.White;
+                col = Color.White;
             }
             
 

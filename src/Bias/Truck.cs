@@ -71,6 +71,11 @@ namespace Bias
                             returning = true;
                         }
                     }
+                    else
+                    {
+                        // No wood left on Industry ground: the truck stops where it is.
+                        speed = Vector2.Zero;
+                    }
                 }
                 else
                 {
