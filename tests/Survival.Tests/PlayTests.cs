@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using ProjectMercury;
 using ProjectMercury.Emitters;
@@ -50,6 +51,23 @@ namespace Survival.Tests
             Assert.Equal(player.weapon.Name + " " + player.weapon.Type + ": " + player.weapon.Ammunation + " / " + player.weapon.ClipSize, StatusBar.Weapon);
             Assert.Equal("Level: " + Options.CurrentLevel, StatusBar.Level);
             Assert.Equal("Points: " + Statistics.Points, StatusBar.Points);
+        }
+
+        [Fact]
+        public void TheHealthBarShowsLostHealthOverItsBackground()
+        {
+            player.Health = 255 / 2;
+            StatusBar.Update(player);
+            using (RenderTarget2D target = new RenderTarget2D(game.GraphicsDevice, 128, 32))
+            {
+                game.GraphicsDevice.SetRenderTarget(target);
+                StatusBar.Draw(new SpriteBatch(game.GraphicsDevice));
+                game.GraphicsDevice.SetRenderTarget(null);
+                Color[] pixels = new Color[128 * 32];
+                target.GetData(pixels);
+
+                Assert.NotEqual(pixels[16 * 128 + 10], pixels[16 * 128 + 118]);
+            }
         }
 
         [Fact]
