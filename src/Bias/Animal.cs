@@ -57,8 +57,11 @@ namespace Bias
             // Food farther than 500 is ignored.
             if (closestFood != null && closestDistance < maxFoodDistance)
             {
-                // Moves at its current speed; if that speed is zero it stays where it is.
-                setMoveTo(closestFood.position, speed.Length());
+                // Moves at its current speed, or at 5 to 10 if it is standing still.
+                float foodSpeed = speed.Length();
+                if (foodSpeed == 0)
+                    foodSpeed = 5 + (float)(Bias.random.NextDouble() * 5);
+                setMoveTo(closestFood.position, foodSpeed);
                 // The spot it ate becomes the centre it wanders around.
                 initPosition = closestFood.position;
                 if (closestDistance < 10)
@@ -85,20 +88,25 @@ namespace Bias
                     float spdAwayFromOutpost = 5 + (float)(Bias.random.NextDouble() * 5);
                     setMoveTo(initPosition, spdAwayFromOutpost);
                     movementTime = distanceToInit.Length() / spdAwayFromOutpost;
+                    newPosition = position + speed * deltaTime;
                 }
 
-                // Picks new headings until the next tile is not water, meaning blue above 249 or
-                // teal; with no limit this loops forever if every heading hits water.
-                while (Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth].B > 249 || Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth] == Color.Teal)
+                // Tries up to 100 new headings until the next tile is on the map and not water,
+                // meaning blue above 249 or teal; if none is found it stays where it is.
+                int trys = 0;
+                while ((newPosition.X < 0 || newPosition.Y < 0 || newPosition.X >= Map.mapWidth * Map.tileSize || newPosition.Y >= Map.mapHeight * Map.tileSize
+                    || Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth].B > 249 || Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth] == Color.Teal) && trys < 100)
                 {
                     speed.X = (float)(Bias.random.NextDouble() * 20 - 10);
                     speed.Y = (float)(Bias.random.NextDouble() * 20 - 10);
                     movementTime = (float)(Bias.random.NextDouble() * 5);
 
                     newPosition = position + speed * deltaTime;
+                    trys++;
                 }
 
-                position = newPosition;
+                if (trys < 100)
+                    position = newPosition;
             }
         }
 

@@ -519,9 +519,8 @@ namespace Bias
                 }
                 if (rightMouseDown && !prevRightMouseDown)
                 {
-                    // startMouse is the mouse position from the previous frame, because mousePos
-                    // is only refreshed below.
-                    startMouse = mousePos;
+                    // Read from this frame's mouse state, because mousePos is only refreshed below.
+                    startMouse = new Vector2(mouseState.X, mouseState.Y);
                     startCameraPos = cameraPosition2D;
                     rightMouseHeld = true;
                 }
@@ -545,11 +544,13 @@ namespace Bias
                 camera.X = cameraPosition2D.X - graphicsWidth/(camera.zoom * 2);
                 camera.Y = cameraPosition2D.Y - graphicsHeight/(camera.zoom * 2);
 
-                // Clicks fire on release, not on press.
+                // Clicks fire on release, not on press, and not on the map under a visible control
+                // that was pressed.
                 if (!mouseDown && prevMouseDown)
                 {
                     mouseHeld = false;
-                    handleMouseClick();
+                    if (!controls.Exists(c => c.visible && c.mouseDown))
+                        handleMouseClick();
                 }
 
                 // Every tree dries by waterDecayAmount each focused frame, and watered is clamped
@@ -664,10 +665,9 @@ namespace Bias
                 if (controls[i].type == "Button")
                 {
                     Button button = (Button)((Button)controls[i]);
-                    // A button click fires on the frame the button stops being pressed. That
-                    // happens on release, and also when the cursor leaves the button while held.
-                    // Disabled or hidden buttons are skipped.
-                    if (button.prevMouseDown && !button.mouseDown  && button.enabled && button.visible)
+                    // A button click fires on the frame the button is released with the cursor
+                    // still over it. Disabled or hidden buttons are skipped.
+                    if (button.prevMouseDown && !button.mouseDown  && button.mouseOver && button.enabled && button.visible)
                     {
                         handleButtonClick((Button)controls[i]);
                     }

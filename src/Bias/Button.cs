@@ -21,6 +21,7 @@ namespace Bias
         {
             this.text = text;
             this.command = command;
+            this.position = position;
             this.width = width;
             this.height = height;
             visible = true;

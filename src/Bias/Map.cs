@@ -56,10 +56,10 @@ namespace Bias
         /// across the whole map.
         /// </summary>
         public static MapFeature river = new MapFeature(0, 200, 10, Color.FromNonPremultiplied(0, 0, 250, 255));
+        public static Color brown = Color.FromNonPremultiplied(125, 62, 17, 255);
         public static MapFeature mountain = new MapFeature(500, 0, 1, brown);
         public static int minRiverLength = 5;
         public static int chancesToFindTerrain = 5; //the chances a patch has to find a tile of a specific or different terrain (so it wont stop just beacuse there isnt enough room left on the map for that terrain)
-        public static Color brown = Color.FromNonPremultiplied(125, 62, 17, 255);
 
         public static Random random;
         public Color colour;
@@ -1064,7 +1064,6 @@ namespace Bias
 
         public void addDeserts()
         {
-            resetPatchSize();
             Random r = random;
             int chance = r.Next(100);
             if (largestX != -1 && smallestX != width + 1 && largestY != -1 && smallestY != height + 1 && chance < desertChance) // if the patch isnt empty and the chance
@@ -1073,6 +1072,7 @@ namespace Bias
                 if (tiles[get1DIndex(tile.X, tile.Y)] == Color.Green) // if already a terrain tile (not water, desert, etc)
                 {
                     colour = Color.Yellow;
+                    resetPatchSize();
                     floodStartColor = tiles[get1DIndex(tile.X, tile.Y)];
                     floodFillLevel = r.Next(desert.range) + desert.start;
                     floodFillRandomDiagonal((int)tile.X, (int)tile.Y, 0); // x, y and cur level (0 for start)
@@ -1162,6 +1162,8 @@ namespace Bias
                     {
                         for(int x = 0; x < width; x++)
                         {
+                            if (tiles[x + y * width] != oldTiles[x + y * width])
+                                resourceTypes[x + y * width] = ResourceType.None;
                             tiles[x + y * width] = oldTiles[x + y * width]; // reset the results of the failed resource patch
                         }
                     }

@@ -25,9 +25,8 @@ namespace Bias
         {
             if (woodAddFreq != 0)
             {
-                // Wood is only tried when the counter is divisible by both woodAddFreq and
-                // woodAddMultiple, because addResource checks the counter again. A multiple of
-                // zero adds nothing.
+                // Every woodAddFreq frames, woodAddMultiple placement attempts are made. A multiple
+                // of zero adds nothing.
                 if (Bias.counter % woodAddFreq == 0)
                 {
                     addResource(woodAddFreq, woodAddMultiple, woodResource);
@@ -35,13 +34,8 @@ namespace Bias
             }
             else
             {
-                // With a zero frequency, this loop and the loop inside addResource each run
-                // woodAddMultiple times, so every call makes woodAddMultiple squared placement
-                // attempts. A multiple of 3 gives 9 attempts.
-                for (int i = 0; i < woodAddMultiple; i++)
-                {
-                    addResource(woodAddFreq, woodAddMultiple, woodResource);
-                }
+                // With a zero frequency, woodAddMultiple placement attempts are made every frame.
+                addResource(woodAddFreq, woodAddMultiple, woodResource);
             }
         }
 
@@ -108,7 +102,7 @@ namespace Bias
             {
                 if (resourceAddFreq != 0)
                 {
-                    if (Bias.counter % addMultiple == 0)
+                    for (int i = 0; i < addMultiple; i++)
                     {
                         addResource(resource);
                     }

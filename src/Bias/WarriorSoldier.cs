@@ -219,11 +219,11 @@ namespace Bias
 
                     }
                 }
-            }
 
-            // Runs on every path; an idle wander that already moved can move a second time in the
-            // same frame.
-            position += (speed*deltaTime);
+                // An idle wander has already moved above, so only a warrior with a target moves
+                // here.
+                position += (speed*deltaTime);
+            }
         }
 
         public override void draw()

@@ -17,7 +17,7 @@ namespace Survival
             Logger.LogLine("LOADING HIGHSCORES...");
             
             HighScores = new List<Score>();
-            StreamReader stream = new StreamReader("highscore");
+            using StreamReader stream = new StreamReader("highscore");
 
             string hsString = stream.ReadToEnd();
             string hsStringRdy = String.Empty;

@@ -55,9 +55,9 @@ namespace Survival
 
             Random rand = new Random();
             int a = rand.Next();
-            // Each of these three branches fires for about 1 start in 100. Play then waits for the
-            // box's callback instead of starting here.
-            if (a % 100 == 0)
+            // Each of these three branches fires for about 1 start in 100 while no other box is
+            // showing. Play then waits for the box's callback instead of starting here.
+            if (a % 100 == 0 && !Guide.IsVisible)
             {
                 List<String> buttons = new List<string>();
                 buttons.Add("Go Now");
@@ -68,7 +68,7 @@ namespace Survival
                 }
                 marketPlaceIndex = 0;
             }
-            else if (a % 100 == 1)
+            else if (a % 100 == 1 && !Guide.IsVisible)
             {
                 List<String> buttons = new List<string>();
                 buttons.Add("Go Now");
@@ -79,7 +79,7 @@ namespace Survival
                 }
                 marketPlaceIndex = 1;
             }
-            else if (a % 100 == 2)
+            else if (a % 100 == 2 && !Guide.IsVisible)
             {
                 List<String> buttons = new List<string>();
                 buttons.Add("Go Now");
@@ -98,8 +98,9 @@ namespace Survival
         }
         void RespCallback(IAsyncResult asynchronousResult)
         {
-            // Button 0 is Go Now. Any higher index (Later) starts the game directly.
-            if (Guide.EndShowMessageBox(asynchronousResult) > 0)
+            // Button 0 is Go Now. Any other result (Later, or no button when Back closes the box)
+            // starts the game directly.
+            if (Guide.EndShowMessageBox(asynchronousResult) != 0)
             {
                 emitEnemy(1);
                 isPlaying = true;

@@ -196,7 +196,7 @@ namespace Survival
                     newDenPosition = self.denPosition;
                     // A reset happens only when the den changed and the options allow it, either
                     // for every campaign or only for Survivor and Monk.
-                    resetKarmaThisCycle = oldDenPosition != newDenPosition && (options.enableForAllCampaigns.Value || (options.enableForSurvMonk.Value && game.GetStorySession.saveStateNumber is SlugcatStats.Name.White or SlugcatStats.Name.Yellow));
+                    resetKarmaThisCycle = oldDenPosition != newDenPosition && (options.enableForAllCampaigns.Value || (options.enableForSurvMonk.Value && (game.GetStorySession.saveStateNumber == SlugcatStats.Name.White || game.GetStorySession.saveStateNumber == SlugcatStats.Name.Yellow)));
                     // Clears any leftover animation state. The animation starts only when
                     // FoodCountDownDone sets it to 0.
                     resetKarmaAnimation = -1;

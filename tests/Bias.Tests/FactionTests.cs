@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -79,12 +81,48 @@ namespace Bias.Tests
             Assert.Equal(Team.maxPower - Team.placeFoodCost, global::Bias.Bias.team.power);
 
             Animal animal = new Animal(TileCentre(tile) + new Vector2(30, 40));
-            animal.speed = new Vector2(3, 4);
             for (int i = 0; i < 20 && MapManager.foodResource.resources.Count > food; i++)
             {
                 animal.DoLogic(1);
             }
             Assert.Equal(food, MapManager.foodResource.resources.Count);
+        }
+
+        [Fact]
+        public async Task AnAnimalNeitherHangsInWaterNorWandersOffTheMap()
+        {
+            Map map = global::Bias.Bias.map;
+            for (int y = 0; y < 5; y++)
+            {
+                for (int x = 0; x < 5; x++)
+                {
+                    map.tiles[100 + x + y * Map.mapWidth] = Color.Blue;
+                    map.tiles[x + y * Map.mapWidth] = x < 3 && y < 3 ? Color.Green : Color.Blue;
+                }
+            }
+            Resource[] food = MapManager.foodResource.resources.Values.Cast<Resource>().Where(r => !r.taken).ToArray();
+            foreach (Resource r in food)
+                r.taken = true;
+            try
+            {
+                Animal swimmer = new Animal(new Vector2(1025, 25));
+                Task swim = Task.Run(() => swimmer.DoLogic(0.02f));
+                Assert.Same(swim, await Task.WhenAny(swim, Task.Delay(5000)));
+                Assert.Equal(new Vector2(1025, 25), swimmer.position);
+
+                Animal grazer = new Animal(new Vector2(5, 5));
+                for (int i = 0; i < 200; i++)
+                {
+                    grazer.DoLogic(2);
+                    Assert.InRange(grazer.position.X, 0, 30);
+                    Assert.InRange(grazer.position.Y, 0, 30);
+                }
+            }
+            finally
+            {
+                foreach (Resource r in food)
+                    r.taken = false;
+            }
         }
 
         [Fact]
@@ -184,6 +222,29 @@ namespace Bias.Tests
             game.xpTimer = DateTime.Now.AddSeconds(-Team.timeBetweenXP - 1);
             game.updateXPtimer();
             Assert.Equal(3 * 5 + 2, global::Bias.Bias.team.XP);
+        }
+
+        [Fact]
+        public void AWarriorWithNoPreyWandersOneStepAFrame()
+        {
+            List<Object2D> objects = global::Bias.Bias.objectManager.objects;
+            List<Object2D> saved = new List<Object2D>(objects);
+            objects.Clear();
+            try
+            {
+                Vector2 start = TileCentre(FindTile(Map.Influence.Nomads, c => true));
+                WarriorSoldier warrior = new WarriorSoldier(start);
+
+                warrior.DoLogic(0.1f);
+
+                Assert.Null(warrior.target);
+                Assert.Equal(start + warrior.speed * 0.1f, warrior.position);
+            }
+            finally
+            {
+                objects.Clear();
+                objects.AddRange(saved);
+            }
         }
 
         [Fact]

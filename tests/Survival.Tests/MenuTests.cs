@@ -59,15 +59,21 @@ namespace Survival.Tests
             Mouse(menu, 640, 360, false, 200);
             Assert.Equal("ABK", name.Text);
 
+            Input.keyboardState = new KeyboardState(Keys.LeftShift);
+            Mouse(menu, 640, 360, false, 200);
+            Input.keyboardState = new KeyboardState(Keys.NumPad5);
+            Mouse(menu, 640, 360, false, 200);
+            Assert.Equal("ABK5", name.Text);
+
             Input.keyboardState = new KeyboardState(Keys.Back);
             Mouse(menu, 640, 360, false, 200);
-            Assert.Equal("AB", name.Text);
+            Assert.Equal("ABK", name.Text);
 
             Input.keyboardState = new KeyboardState();
             Mouse(menu, 100, 700, false, 200);
             Input.keyboardState = new KeyboardState(Keys.K);
             Mouse(menu, 100, 700, false, 200);
-            Assert.Equal("AB", name.Text);
+            Assert.Equal("ABK", name.Text);
         }
 
         [Fact]
@@ -80,6 +86,9 @@ namespace Survival.Tests
             Mouse(menu, 640, 320, false);
             Assert.Equal(!wasFull, Options.FullScreen);
             Assert.Equal(Options.FullScreen ? "Disable Fullscreen" : "Enable Fullscreen", fullscreen.Text);
+            Mouse(menu, 640, 320, false, 200);
+            Click(640, 320);
+            Assert.Equal(wasFull, Options.FullScreen);
 
             for (int i = 0; i < 15; i++)
                 Click(740, 460);

@@ -115,6 +115,19 @@ namespace Survival.Tests
         }
 
         [Fact]
+        public void AnInjuredZombieCyclesThroughItsInjuredFrames()
+        {
+            Zombie zombie = ZombieAt(new Vector2(500, 500), 100);
+            zombie.CurrentHealth = 30;
+
+            for (int i = 0; i < 8; i++)
+                zombie.Update(player.Position, Frame(300));
+
+            Assert.Equal(ZombieHealthState.Injured, zombie.HealthState);
+            Assert.InRange(Field<int>(zombie, "TextureOrder"), 18, 31);
+        }
+
+        [Fact]
         public void PointsRaiseTheLevelAndTheWheelSwitchesAmongUnlockedWeapons()
         {
             Options.CurrentLevel = 1;
@@ -138,6 +151,7 @@ namespace Survival.Tests
         public void PHoldsTheWorldStillAndTZoomsTheCamera()
         {
             Input.keyboardState = new KeyboardState(Keys.P);
+            screen.Update(Frame(), game.GraphicsDevice);
             screen.Update(Frame(), game.GraphicsDevice);
             Assert.Equal(GameState.Pause, ScreenState.ScrState);
             Vector2 position = player.Position;
@@ -165,12 +179,14 @@ namespace Survival.Tests
             try
             {
                 Statistics.Points = 100000;
-                player.Health = 0;
+                player.Health = 1;
                 ZombieAt(player.Position, 300);
 
                 WorldManager.Update(Frame(), player);
 
                 Assert.Equal(GameState.Quit, ScreenState.ScrState);
+                ZombieAt(player.Position, 300);
+                WorldManager.Update(Frame(), player);
                 HighScoreContainer.Load();
                 Assert.Equal(3, HighScoreContainer.HighScores.Count);
                 Assert.Equal("100000", HighScoreContainer.HighScores[2].FinalScore);

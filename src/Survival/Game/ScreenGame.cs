@@ -16,6 +16,7 @@ namespace Survival.Game
     {
         Cursor cursor;
         Player player;
+        Microsoft.Xna.Framework.Input.KeyboardState lastKeyboardState;
 
         Background background;
 
@@ -47,15 +48,15 @@ namespace Survival.Game
 
         public override void Update(GameTime gameTime, GraphicsDevice graphicsDevice)
         {
-            // The toggle runs on every frame that P is held, so the state flips once per frame for
-            // as long as the key is down.
-            if (Input.keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.P))
+            // The toggle runs only on the frame that P goes down, however long it is held.
+            if (Input.keyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.P) && !lastKeyboardState.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.P))
             {
                 if (ScreenState.ScrState == GameState.Pause)
                     ScreenState.ScrState = GameState.Game;
                 else
                     ScreenState.ScrState = GameState.Pause;
             }
+            lastKeyboardState = Input.keyboardState;
 
             if (ScreenState.ScrState != GameState.Pause)
             {

@@ -114,9 +114,10 @@ namespace Survival.Game
                         // zombie stays ready.
                         NPCContainer.ZombiesLiving[z].AttackState = ZombieAttackState.WaitingAttackDelay;
 
-                        if (player.Health < 0)
+                        // A run that has already ended is not recorded again.
+                        if (player.Health <= 0 && ScreenState.ScrState != GameState.Quit)
                         {
-                            Score score = new Score(Options.PlayerName, Options.Diffuculty, gameTime.TotalGameTime.Minutes, Options.CurrentLevel, Statistics.ZombiesKilled, Statistics.Points);
+                            Score score = new Score(Options.PlayerName, Options.Diffuculty, (int)gameTime.TotalGameTime.TotalMinutes, Options.CurrentLevel, Statistics.ZombiesKilled, Statistics.Points);
                             HighScoreContainer.HighScores.Add(score);
                             // Sorted ascending by score, so removing index 0 drops the worst of
                             // the four and keeps the best three.

@@ -82,19 +82,18 @@ namespace Survival.Menu
 
         void UpdateState(Cursor cursor, GameTime gameTime)
         {
+            // The time since the button was last held over the label adds up, and a press flips
+            // the state only once that time has passed 160 ms, so a hold flips it once.
+            LastCheckElapsed += gameTime.ElapsedGameTime.Milliseconds;
             // The hit test is a square whose half-size is half the text width, so clicks above or
             // below the text can still count while it lies within that width.
             if (CollisionDedector.isColliding(Position, cursor.Position, (int)Origin.X) && Input.mouseStateCurrent.LeftButton == ButtonState.Pressed)
             {
-                // While the button is held, the time adds up and the state flips once each time it
-                // passes 160 ms. A hold therefore toggles about six times a second, and the time
-                // is not reset when the button is released.
-                LastCheckElapsed += gameTime.ElapsedGameTime.Milliseconds;
                 if (LastCheckElapsed > 160)
                 {
                     Checked =  !Checked;
-                    LastCheckElapsed = 0;
                 }
+                LastCheckElapsed = 0;
             }
         }
     }

@@ -93,7 +93,10 @@ namespace Survival.Menu
                     else
                         if ((int)pressedKeys[0] >= 48 && (int)pressedKeys[0] <= 57)
                             Text += pressedKeys[0].ToString()[1];
-                        else
+                        else if ((int)pressedKeys[0] >= 96 && (int)pressedKeys[0] <= 105)
+                            Text += pressedKeys[0].ToString()[6];
+                        // Only letters have one-character names; other keys add nothing.
+                        else if (pressedKeys[0].ToString().Length == 1)
                             Text += pressedKeys[0];
                     LastKeyPressedElapsed = 0;
                 }

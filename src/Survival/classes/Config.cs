@@ -66,8 +66,8 @@ namespace Survival.classes
 
         public void Save()
         {
-            IsolatedStorageFile storageFile = IsolatedStorageFile.GetUserStoreForApplication();
-            IsolatedStorageFileStream saveFile =
+            using IsolatedStorageFile storageFile = IsolatedStorageFile.GetUserStoreForApplication();
+            using IsolatedStorageFileStream saveFile =
                 storageFile.OpenFile("GameConfig.bin", FileMode.Create);
 
             for (int i = 0; i < nRecord; i++)

@@ -196,11 +196,11 @@ namespace Survival.Game.NPCs
         private void UpdateHealthState()
         {
             // Below 40% of maximum health counts as injured; with Health 100, that means under 40.
-            if (CurrentHealth < Health * 0.4f)
+            if (CurrentHealth < Health * 0.4f && HealthState == ZombieHealthState.Healthy)
             {
                 HealthState = ZombieHealthState.Injured;
-                // Jumps to the first injured frame; the death check below overrides it on the same
-                // call.
+                // Jumps to the first injured frame when it becomes injured; the death check below
+                // overrides it on the same call.
                 TextureOrder = 16;
             }
             if (CurrentHealth <= 0)
