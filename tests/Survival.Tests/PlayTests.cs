@@ -179,7 +179,7 @@ namespace Survival.Tests
             try
             {
                 Statistics.Points = 100000;
-                player.Health = 1;
+                player.Health = 0;
                 ZombieAt(player.Position, 300);
 
                 WorldManager.Update(Frame(), player);
