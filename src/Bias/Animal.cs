@@ -85,27 +85,27 @@ namespace Bias
                 // Over 15 tiles from that centre, it walks back at a speed of 5 to 10.
                 if (distanceToInit.Length() > 15 * Map.tileSize)
                 {
-                    float spdAwayFromOutpost = 5 + (float)(Bias.random.NextDouble() * 5);
-                    setMoveTo(initPosition, spdAwayFromOutpost);
-                    movementTime = distanceToInit.Length() / spdAwayFromOutpost;
+                    float returnSpeed = 5 + (float)(Bias.random.NextDouble() * 5);
+                    setMoveTo(initPosition, returnSpeed);
+                    movementTime = distanceToInit.Length() / returnSpeed;
                     newPosition = position + speed * deltaTime;
                 }
 
                 // Tries up to 100 new headings until the next tile is on the map and not water,
                 // meaning blue above 249 or teal; if none is found it stays where it is.
-                int trys = 0;
+                int tries = 0;
                 while ((newPosition.X < 0 || newPosition.Y < 0 || newPosition.X >= Map.mapWidth * Map.tileSize || newPosition.Y >= Map.mapHeight * Map.tileSize
-                    || Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth].B > 249 || Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth] == Color.Teal) && trys < 100)
+                    || Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth].B > 249 || Bias.map.tiles[(int)(newPosition.X / Map.tileSize) + (int)(newPosition.Y / Map.tileSize) * Map.mapWidth] == Color.Teal) && tries < 100)
                 {
                     speed.X = (float)(Bias.random.NextDouble() * 20 - 10);
                     speed.Y = (float)(Bias.random.NextDouble() * 20 - 10);
                     movementTime = (float)(Bias.random.NextDouble() * 5);
 
                     newPosition = position + speed * deltaTime;
-                    trys++;
+                    tries++;
                 }
 
-                if (trys < 100)
+                if (tries < 100)
                     position = newPosition;
             }
         }

@@ -90,22 +90,16 @@ namespace Bias
             // Each frame starts from the type's base colour in colour, which stays unchanged.
             Color col = colour;
 
-            float colourLevel = Bias.colourLevel;
-            
             if (type == ResourceType.Wood)
             {
                 // A watered value of 0 keeps the base colour and 1 turns it fully white.
-                colourLevel = watered;
-                col = Color.Lerp(colour, Color.White, colourLevel);
+                col = Color.Lerp(colour, Color.White, watered);
             }
             else if (type == ResourceType.Food)
             {
                 col = Color.White;
             }
             
-
-            int tileInd_x = (int)(position.X / Map.tileSize);
-            int tileInd_y = (int)(position.Y / Map.tileSize);
 
             Vector2 posOnScreen = Bias.camera.offset(position);
 

@@ -68,8 +68,8 @@ namespace Bias
             warriorMode = WarriorMode.Recruit;
             industryMode = IndustryMode.PlaceBuilding;
 
-            // Starts at full power, the same as maxPower.
-            power = 100;
+            // Starts at full power.
+            power = maxPower;
             numHuts = 0;
             numWarriors = 0;
         }

@@ -33,7 +33,6 @@ namespace Bias
             position += (speed * deltaTime);
 
             Map.Influence influence = Map.Influence.Num;
-            Color col = Color.Black;
 
             if (mode == TruckMode.CollectWood)
             {
@@ -48,7 +47,6 @@ namespace Bias
                         int xGrid = (int)(r.position.X / Map.tileSize);
                         int yGrid = (int)(r.position.Y / Map.tileSize);
                         influence = Bias.map.influenceMap[xGrid + yGrid * Map.mapWidth];
-                        col = Bias.map.tiles[xGrid + yGrid * Map.mapWidth];
 
                         double distance = Vector2.Distance(position, r.position);
 

@@ -110,11 +110,11 @@ namespace Bias
                     if (Bias.map.influenceMap[xGridInit + yGridInit * Map.mapWidth] != Map.Influence.Nomads)
                     {
                         Vector2 distanceToInit = position - initPosition;
-                        float spdAwayFromOutpost = 5 + (float)(Bias.random.NextDouble() * 5);
-                        setMoveTo(initPosition, spdAwayFromOutpost);
+                        float returnSpeed = 5 + (float)(Bias.random.NextDouble() * 5);
+                        setMoveTo(initPosition, returnSpeed);
                         // Set to how long the walk home takes, so no new heading is picked on the
                         // way.
-                        movementTime = distanceToInit.Length() / spdAwayFromOutpost;
+                        movementTime = distanceToInit.Length() / returnSpeed;
                         newPosition = position + speed * deltaTime;
                     }
                     else
@@ -122,11 +122,11 @@ namespace Bias
                     
                         int xGrid = (int)(newPosition.X / Map.tileSize);
                         int yGrid = (int)(newPosition.Y / Map.tileSize);
-                        int trys = 0;
+                        int tries = 0;
                         // Tries up to 100 new headings until the next tile is Nomads ground and
                         // not water, meaning blue above 249 or teal.
                         while ((Bias.map.influenceMap[xGrid + yGrid * Map.mapWidth] != Map.Influence.Nomads ||
-                            Bias.map.tiles[xGrid + yGrid * Map.mapWidth].B > 249 || Bias.map.tiles[xGrid + yGrid * Map.mapWidth] == Color.Teal) && trys < 100)
+                            Bias.map.tiles[xGrid + yGrid * Map.mapWidth].B > 249 || Bias.map.tiles[xGrid + yGrid * Map.mapWidth] == Color.Teal) && tries < 100)
                         {
                             speed.X = (float)(Bias.random.NextDouble() * 20 - 10);
                             speed.Y = (float)(Bias.random.NextDouble() * 20 - 10);
@@ -135,7 +135,7 @@ namespace Bias
 
                             xGrid = (int)(newPosition.X / Map.tileSize);
                             yGrid = (int)(newPosition.Y / Map.tileSize);
-                            trys++;
+                            tries++;
                         }
                     }
 
@@ -144,10 +144,10 @@ namespace Bias
             }
             else
             {
-                Animal t = target as Animal;
-                Mine m = target as Mine;
+                Animal animalTarget = target as Animal;
+                Mine mineTarget = target as Mine;
 
-                if (t != null)
+                if (animalTarget != null)
                 {
                     setMoveTo(target.position, 25.0f / 2);
 
@@ -159,35 +159,35 @@ namespace Bias
                     // Reaching the target's tile counts as a catch.
                     if (xGrid == xGridTarget && yGrid == yGridTarget)
                     {
-                        bool deleted = false;
+                        bool stillListed = false;
                         // Checks the animal is still in the list, since another warrior may
                         // already have taken it.
                         for (int i = 0; i < Bias.objectManager.objects.Count; i++)
                         {
                             if (Bias.objectManager.objects[i] == target)
                             {
-                                deleted = true;
+                                stillListed = true;
                                 break;
                             }
                         }
 
-                        if (deleted)
+                        if (stillListed)
                         {
                             // Queued, not removed, because ObjectManager is still walking the
                             // list.
                             Bias.objectManager.objectsToDelete.Add(target);
                             Bias.team.XP += 100;
-                            // Power is capped at 100 after each kill.
+                            // Power is capped at maxPower after each kill.
                             Bias.team.power += 100;
 
-                            if (Bias.team.power > 100)
-                                Bias.team.power = 100;
+                            if (Bias.team.power > Team.maxPower)
+                                Bias.team.power = Team.maxPower;
                         }
                         target = null;
                         speed = new Vector2(0.0f, 0.0f);
                     }
                 }
-                else if (m != null)
+                else if (mineTarget != null)
                 {
                     int xGrid = (int)(position.X / Map.tileSize);
                     int yGrid = (int)(position.Y / Map.tileSize);
@@ -200,17 +200,17 @@ namespace Bias
 
                         // Mines 10 per second; for example 0.5 s gives 5.
                         float minedAmount = 10.0f * deltaTime;
-                        if (minedAmount > m.resourcesRemaining)
+                        if (minedAmount > mineTarget.resourcesRemaining)
                         {
                             // The last bit empties the mine, queues it for removal and frees the
                             // warrior.
-                            minedAmount = m.resourcesRemaining;
-                            m.resourcesRemaining = 0.0f;
+                            minedAmount = mineTarget.resourcesRemaining;
+                            mineTarget.resourcesRemaining = 0.0f;
                             Bias.objectManager.objectsToDelete.Add(target);
                             target = null;
                         }
                         else
-                            m.resourcesRemaining -= minedAmount;
+                            mineTarget.resourcesRemaining -= minedAmount;
 
                         Bias.totalMinedResources += minedAmount;
 
