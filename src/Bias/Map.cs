@@ -157,7 +157,6 @@ namespace Bias
                 }
             }
 
-            DateTime start = DateTime.Now;
             generateMap();
             // Quarries and lakes are placed inside the rectangles recorded by generateMap, so
             // generateMap must run first.
@@ -262,7 +261,6 @@ namespace Bias
                 }
             }
             setupView(); // setup view here
-            DateTime end = DateTime.Now;
         }
 
         /// <summary>
@@ -598,8 +596,8 @@ namespace Bias
             }
             float endX = (int)(startX + Bias.graphicsWidth / Bias.camera.zoom);
             float endY = (int)(startY + Bias.graphicsHeight / Bias.camera.zoom);
-            int drawStartX = (int)(Math.Round((float)startX / tileSize) * tileSize) - tileSize * 20;
-            int drawStartY = (int)(Math.Round((float)startY / tileSize) * tileSize) - tileSize * 20;
+            int drawStartX = (int)(Math.Round(startX / tileSize) * tileSize) - tileSize * 20;
+            int drawStartY = (int)(Math.Round(startY / tileSize) * tileSize) - tileSize * 20;
             int drawEndX = width * tileSize + tileSize * 20;
             int drawEndY = height * tileSize + tileSize * 20;
             drawStartX /= tileSize;
@@ -1064,8 +1062,7 @@ namespace Bias
 
         public void addDeserts()
         {
-            Random r = random;
-            int chance = r.Next(100);
+            int chance = random.Next(100);
             if (largestX != -1 && smallestX != width + 1 && largestY != -1 && smallestY != height + 1 && chance < desertChance) // if the patch isnt empty and the chance
             {
                 Vector2 tile = pickTile(Color.Green, patches[patches.Count - 1], desertChance);
@@ -1074,9 +1071,8 @@ namespace Bias
                     colour = Color.Yellow;
                     resetPatchSize();
                     floodStartColor = tiles[get1DIndex(tile.X, tile.Y)];
-                    floodFillLevel = r.Next(desert.range) + desert.start;
+                    floodFillLevel = random.Next(desert.range) + desert.start;
                     floodFillRandomDiagonal((int)tile.X, (int)tile.Y, 0); // x, y and cur level (0 for start)
-                    Rectangle desertArea = new Rectangle(smallestX * tileSize, smallestY * tileSize, (largestX-smallestX)*tileSize, (largestY - smallestY) * tileSize);
                 }
             }
         }
@@ -1090,7 +1086,6 @@ namespace Bias
         public void addLake(Rectangle rectangle)
         {
             Vector2 tile = pickTile(Color.Green, rectangle, 50);
-            DateTime startTime = DateTime.Now;
             // pickTile can return a non-green tile after 50 misses, so the colour is rechecked
             // here.
             if (tiles[get1DIndex(tile.X, tile.Y)] == Color.Green)
@@ -1119,7 +1114,6 @@ namespace Bias
                     }
                 }
             }
-            DateTime endTime = DateTime.Now;
         }
 
         /// <summary>
@@ -1132,7 +1126,6 @@ namespace Bias
         {
             // Bounds are reset so the recorded rectangle covers this forest only.
             resetPatchSize();
-            Random r = random;
             int foodTypeIndex = random.Next(ResourceManager.resourceTypeCount); // food type = forest, meat, etc
             ResourceType resourceType = ResourceType.Wood;
             Vector2 tile = pickTile(Color.Green, rectangle, 50);
@@ -1148,7 +1141,7 @@ namespace Bias
                 }
                 colour = forest.colour;
                 floodStartColor = tiles[get1DIndex(tile.X, tile.Y)];
-                floodFillLevel = r.Next(forest.range) + forest.start;
+                floodFillLevel = random.Next(forest.range) + forest.start;
                 bool result = floodFillRandomDiagonal((int)tile.X, (int)tile.Y, 0, resourceType, false); // pass the resource here to add to the resource map
                 if (result) // successfully a resource filled patch
                 {
@@ -1212,7 +1205,6 @@ namespace Bias
         public bool addRiver(Rectangle rectangle)
         {
             resetPatchSize();
-            Random r = random;
             bool reachedAnEdge = false;
             bool result = true;
             List<Color> coloursNotAllowed = new List<Color>();
@@ -1231,26 +1223,26 @@ namespace Bias
                         oldTiles[x + y * width] = tiles[x + y * width];
                     }
                 }
-                int x2 = (int)riverStart.X;
-                int y2 = (int)riverStart.Y;
-                int x3 = -1;
-                int y3 = -1;
-                int randomDir = r.Next(4); // from 0 (facing upp) going 90 degrees clockwise.
+                int riverX = (int)riverStart.X;
+                int riverY = (int)riverStart.Y;
+                int lastX = -1;
+                int lastY = -1;
+                int randomDir = random.Next(4); // from 0 (facing up) going 90 degrees clockwise.
                 int previousDirection = 0;
                 int currentDirection = 0;
                 int stepsSoFar = 0;
-                while (x2 > 0 && y2 > 0 && x2 < width - 1 && y2 < height - 1 && tiles[get1DIndex(x2, y2)] != Color.Blue)
+                while (riverX > 0 && riverY > 0 && riverX < width - 1 && riverY < height - 1 && tiles[get1DIndex(riverX, riverY)] != Color.Blue)
                 {
-                    x3 = x2; // last coords
-                    y3 = y2;
+                    lastX = riverX;
+                    lastY = riverY;
                     // On half the steps a turn is rolled: 0 keeps straight, 1 turns left, 2 turns
                     // right. The same turn rolled twice in a row becomes straight, since two equal
                     // turns would point the walk back the way it came.
-                    float random100chanceToChangeDir = (float)(r.NextDouble() * 100);
+                    float random100chanceToChangeDir = (float)(random.NextDouble() * 100);
                     if (random100chanceToChangeDir < 50)
                     {
                         previousDirection = currentDirection;
-                        currentDirection = r.Next(3);
+                        currentDirection = random.Next(3);
                         if (currentDirection != 0 && previousDirection == currentDirection)
                             currentDirection = 0; // reduce the amount of poor random drawings
                         if (currentDirection == 1)
@@ -1260,32 +1252,32 @@ namespace Bias
                     }
 
                     if (randomDir == 0)
-                        y2--;
+                        riverY--;
                     else if (randomDir == 1)
-                        x2++;
+                        riverX++;
                     else if (randomDir == 2)
-                        y2++;
+                        riverY++;
                     else if (randomDir == 3)
-                        x2--;
+                        riverX--;
 
                     bool success = true;
                     for (int y = -1; y <= 1; y++)
                     {
                         for (int x = -1; x <= 1; x++)
                         {
-                            if (x2 + x >= 0 && x2 + x < width && y2 + y >= 0 && y2 + y < height)
+                            if (riverX + x >= 0 && riverX + x < width && riverY + y >= 0 && riverY + y < height)
                             {
                                 if (x == 0 && y == 0)
                                     continue;
                                 // A river tile around the new position rejects the step, unless
                                 // that tile shares a row or a column with the previous position.
                                 // This lets the walk sit next to the tile it just left.
-                                if (tiles[get1DIndex(x2 + x, y2 + y)] == river.colour && (x3 != x2 + x && y3 != y2 + y))
+                                if (tiles[get1DIndex(riverX + x, riverY + y)] == river.colour && (lastX != riverX + x && lastY != riverY + y))
                                 {
                                     success = false;
                                     break;
                                 }
-                                if ((x == 0 && y != 0 || x != 0 && y == 0) && tiles[get1DIndex(x2 + x, y2 + y)] == Color.Blue)
+                                if ((x == 0 && y != 0 || x != 0 && y == 0) && tiles[get1DIndex(riverX + x, riverY + y)] == Color.Blue)
                                 {
                                     endResult = LineResult.ReachedWater;
                                 }
@@ -1296,15 +1288,15 @@ namespace Bias
 
                     if (success)
                     {
-                        if (tiles[get1DIndex(x2, y2)] == Color.Blue || tiles[get1DIndex(x2, y2)] == lake.colour)
+                        if (tiles[get1DIndex(riverX, riverY)] == Color.Blue || tiles[get1DIndex(riverX, riverY)] == lake.colour)
                             endResult = LineResult.ReachedWater;
-                        tiles[get1DIndex(x2, y2)] = river.colour;
+                        tiles[get1DIndex(riverX, riverY)] = river.colour;
                     }
                     else
                     {
                         // A rejected step still counts towards river.range.
-                        x2 = x3; // go back
-                        y2 = y3;
+                        riverX = lastX; // go back
+                        riverY = lastY;
                     }
                         
 
@@ -1337,15 +1329,14 @@ namespace Bias
         /// </summary>
         public Vector2 pickTile(Color color, Rectangle rect, int chances)
         {
-            Random r = random;
             bool foundTile = false;
             int chancesSoFar = 0;
             int x = 0;
             int y = 0;
             while (!foundTile && chancesSoFar < chances) // find a tile of the given colour
             {
-                x = r.Next(rect.Width) + rect.X;
-                y = r.Next(rect.Height) + rect.Y;
+                x = random.Next(rect.Width) + rect.X;
+                y = random.Next(rect.Height) + rect.Y;
                 if (tiles[get1DIndex(x, y)] == color)
                 {
                     foundTile = true;
@@ -1363,15 +1354,14 @@ namespace Bias
         /// </summary>
         public Vector2 pickTileNotOfColor(List<Color> colours, Rectangle rect, int chances, out bool foundTile)
         {
-            Random r = random;
             foundTile = false;
             int chancesSoFar = 0;
             int x = 0;
             int y = 0;
             while (!foundTile && chancesSoFar < chances) // find a tile that is none of the given colours
             {
-                x = r.Next(Math.Abs(rect.Width)) + rect.Left;
-                y = r.Next(Math.Abs(rect.Height)) + rect.Top;
+                x = random.Next(Math.Abs(rect.Width)) + rect.Left;
+                y = random.Next(Math.Abs(rect.Height)) + rect.Top;
                 
                 if (x < 0)
                     x = 0;
@@ -1782,33 +1772,25 @@ namespace Bias
 
         public void draw()
         {
-            DateTime startTime = DateTime.Now;
-            int largeTileSize = tileSize;
-            int mediumLargeTIleSize = tileSize/2;
-            DateTime firstLoopDone = DateTime.Now;
             float pos = tileSize * Bias.camera.zoom / 10;
-            bool[] drawn = new bool[width*height];
 
-            float RD_90 = MathUtil.toRad(90);
-            float RD_180 = MathUtil.toRad(180);
-            float RD_270 = MathUtil.toRad(270);
-            float zoom = Bias.camera.zoom * tileSize;
+            float scaledTileSize = Bias.camera.zoom * tileSize;
             float ofX = Bias.camera.X * Bias.camera.zoom; // save multiplications (zoom is constant across a single draw)
             float ofY = Bias.camera.Y * Bias.camera.zoom;
-            float endPosX = Bias.graphicsWidth + zoom;
-            float endPosY = Bias.graphicsHeight + zoom;
+            float endPosX = Bias.graphicsWidth + scaledTileSize;
+            float endPosY = Bias.graphicsHeight + scaledTileSize;
             for (int y = 0; y < height; y++)
             {
                 // Each row starts with the packed value of Color.Blue (255 * 65536 = 16711680) and
                 // a blue current colour. The first rectangle of every row therefore starts one
                 // tile left of column 0.
-                int colourAndCount = Color.Blue.R + Color.Blue.G * 256 + Color.Blue.B * 256 * 256;
-                Color currentInfluence = Color.Blue;
+                int runColourInt = Color.Blue.R + Color.Blue.G * 256 + Color.Blue.B * 256 * 256;
+                Color runColour = Color.Blue;
                 int count = 0;
                 for (int x = 0; x < width; x++)
                 {
-                    float posX = x * zoom - ofX;
-                    float posY = y * zoom - ofY;
+                    float posX = x * scaledTileSize - ofX;
+                    float posY = y * scaledTileSize - ofY;
                     bool outside = false;
                     // Only the right and bottom edges are tested. Tiles left of or above the view
                     // still go through the loop and are drawn.
@@ -1819,18 +1801,17 @@ namespace Bias
                     // Runs are split on the packed tinted colour, so a change of owner alone also
                     // starts a new rectangle. intInfluenceTiles is 0 everywhere until
                     // generateInfluenceMapTiles has run.
-                    if (intInfluenceTiles[x + y * width] != colourAndCount || outside)// if its outside the screen or it is different from the one before
+                    if (intInfluenceTiles[x + y * width] != runColourInt || outside)// if its outside the screen or it is different from the one before
                     {
                         // The run of equal tiles since the last change ends just left of this
                         // tile, so it spans count + 1 tiles and is drawn ending at posX. Example
                         // with tileSize 10 and zoom 1: a run over x = 2..4 flushed at x = 5 has
                         // count 2, scale X 10*2 + 10 = 30, and is drawn at 50 - 30 = 20.
-                        Vector2 orgin = new Vector2(zoom * count + tileSize * Bias.camera.zoom, zoom); // the run of equal tiles is drawn as one stretched rectangle
-                        Vector2 drawPoint = new Vector2(posX - orgin.X, posY);
-                        Color chosenColour = currentInfluence;
-                        Bias.spriteBatch.Draw(Bias.texture, drawPoint, null, chosenColour, 0, Vector2.Zero, orgin, SpriteEffects.None, 0);
-                        colourAndCount = intInfluenceTiles[x + y * width];
-                        currentInfluence = influenceTiles[x + y * width];
+                        Vector2 runScale = new Vector2(scaledTileSize * count + tileSize * Bias.camera.zoom, scaledTileSize); // the run of equal tiles is drawn as one stretched rectangle
+                        Vector2 drawPoint = new Vector2(posX - runScale.X, posY);
+                        Bias.spriteBatch.Draw(Bias.texture, drawPoint, null, runColour, 0, Vector2.Zero, runScale, SpriteEffects.None, 0);
+                        runColourInt = intInfluenceTiles[x + y * width];
+                        runColour = influenceTiles[x + y * width];
                         count = 0;
                     }
                     else
@@ -1852,7 +1833,7 @@ namespace Bias
             Vector2 scale = new Vector2(size, size);
             float ofX = Bias.camera.X * Bias.camera.zoom;
             float ofY = Bias.camera.Y * Bias.camera.zoom;
-            float mul = Bias.camera.zoom * tileSize;
+            float scaledTileSize = Bias.camera.zoom * tileSize;
             for (int i = 0; i < diagonalsList.Count; i++)
             {
                 int index = diagonalsList[i].index;
@@ -1903,8 +1884,8 @@ namespace Bias
                         }
                     }
                 }
-                float posX = x * mul - ofX;
-                float posY = y * mul - ofY;
+                float posX = x * scaledTileSize - ofX;
+                float posY = y * scaledTileSize - ofY;
                 if (posX >= -size && posX <= Bias.graphicsWidth + size && posY >= -size && posY <= Bias.graphicsHeight + size)
                 {
                     Bias.spriteBatch.Draw(diagonalTexture, new Vector2(posX, posY), null, colour, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
