@@ -34,7 +34,7 @@ namespace Bias
         /// <summary>
         /// Seconds the level-up banner stays on screen before Draw clears leveledUp.
         /// </summary>
-        public static float leveUpDisplayTime = 5;
+        public static float levelUpDisplayTime = 5;
 
         public static float totalMinedResources;
 
@@ -244,17 +244,17 @@ namespace Bias
             float mult;
             if(systemColour.R > systemColour.G && systemColour.R > systemColour.B)
             {
-                mult = 255.0f / (float)systemColour.R;
+                mult = 255.0f / systemColour.R;
                 return Color.FromNonPremultiplied(255, (int)(systemColour.G * mult), (int)(systemColour.B * mult), 255);
             }
             if (systemColour.G > systemColour.R && systemColour.G > systemColour.B)
             {
-                mult = 255.0f / (float)systemColour.G;
+                mult = 255.0f / systemColour.G;
                 return Color.FromNonPremultiplied((int)(systemColour.R * mult), 255, (int)(systemColour.B * mult), 255);
             }
             if (systemColour.B > systemColour.G && systemColour.B > systemColour.R)
             {
-                mult = 255.0f / (float)systemColour.B;
+                mult = 255.0f / systemColour.B;
                 return Color.FromNonPremultiplied((int)(systemColour.R * mult),(int) (systemColour.G * mult), 255, 255);
             }
             return Color.White;
@@ -280,7 +280,7 @@ namespace Bias
 
             // Builds a 10x10 texture split along its diagonal: pixels strictly below the main
             // diagonal (x < y) are white and the rest transparent, 45 white pixels in all.
-            int tileSize = 10;
+            int tileSize = Map.tileSize;
             diagonalTile = new Texture2D(base.GraphicsDevice, tileSize, tileSize);
             size = font.MeasureString("+");
 
@@ -623,9 +623,6 @@ namespace Bias
                 }
             }
 
-            // The viewport centre computed here is not used further in this method.
-            Vector2 cameraDeltaDeltaZero = new Vector2(graphics.GraphicsDevice.Viewport.Width / 2, (float)(graphics.GraphicsDevice.Viewport.Height / 2));
-
             for (int i = 0; i < singlePressKeys.Count; i++)
             {
                 KeySinglePress singlePressKey = singlePressKeys[i];
@@ -664,17 +661,15 @@ namespace Bias
                 }
                 if (controls[i].type == "Button")
                 {
-                    Button button = (Button)((Button)controls[i]);
+                    Button button = (Button)controls[i];
                     // A button click fires on the frame the button is released with the cursor
                     // still over it. Disabled or hidden buttons are skipped.
                     if (button.prevMouseDown && !button.mouseDown  && button.mouseOver && button.enabled && button.visible)
                     {
-                        handleButtonClick((Button)controls[i]);
+                        handleButtonClick(button);
                     }
                 }                
             }
-
-            DateTime beforeLogic = DateTime.Now;
 
             // While paused, which is until a faction is chosen, no game logic runs. Input, camera
             // and buttons still work.
@@ -699,9 +694,6 @@ namespace Bias
                 fps = frameCounter;
                 frameCounter = 0;
             }
-
-            DateTime afterLogic = DateTime.Now;
-            var logicMs = (int)(afterLogic - beforeLogic).TotalMilliseconds;
 
             frameCounter++;
 
@@ -940,7 +932,7 @@ namespace Bias
                     team.power = Team.maxPower;
                     leveledUp = true;
                     leveledUpTime = DateTime.Now;
-                    Bias.colourLevel = (float)team.level / 10.0f;
+                    Bias.colourLevel = team.level / 10.0f;
                     map.generateInfluenceMapTiles();
                 }
 
@@ -1201,7 +1193,6 @@ namespace Bias
             // Drawing order sets layering: map, trees, food, objects, then text and GUI, all in
             // one sprite batch.
             GraphicsDevice.Clear(Color.Blue);
-            DateTime beforeDraw = DateTime.Now;
             spriteBatch.Begin();
 
             map.draw();
@@ -1241,14 +1232,13 @@ namespace Bias
 
                 int XP = (int)team.XP;
                 int XPneeded = (int)(Team.XPtoLevelUp + Team.XPincreasePerLevel * team.level);
-                // The grey bar draws a fixed fill of 100 over maxPower as the background, then the
-                // XP fill is drawn on top.
-                DrawUtil.drawAmountBar(new Vector2(70, 48), 100, Team.maxPower, 200, 20, Color.FromNonPremultiplied(64, 64, 64, 255));
+                // The grey bar is drawn full as the background, then the XP fill is drawn on top.
+                DrawUtil.drawAmountBar(new Vector2(70, 48), Team.maxPower, Team.maxPower, 200, 20, Color.FromNonPremultiplied(64, 64, 64, 255));
                 DrawUtil.drawAmountBar(new Vector2(70, 48), team.XP, XPneeded, 200, 20, Color.Green);
                 DrawUtil.drawCentredText(XP + "/" + XPneeded, new Vector2(170, 50), Color.White, font14);
 
                 DrawUtil.drawText("Power", (new Vector2(1080, 8)), Color.White,font14);
-                DrawUtil.drawAmountBar(new Vector2(1170, 20), 100, Team.maxPower, 300, 20, Color.FromNonPremultiplied(64, 64, 64, 255));
+                DrawUtil.drawAmountBar(new Vector2(1170, 20), Team.maxPower, Team.maxPower, 300, 20, Color.FromNonPremultiplied(64, 64, 64, 255));
                 DrawUtil.drawAmountBar(new Vector2(1170, 20), team.power, Team.maxPower, 300, 20, Color.White);
 
             }
@@ -1353,7 +1343,7 @@ namespace Bias
                 DrawUtil.drawText("Each miner generates 1XP/s", new Vector2(graphicsWidth - guiX, guiY + 400), Color.White, font14);
             }
 
-            // The banner clears itself from Draw once leveUpDisplayTime seconds have passed since
+            // The banner clears itself from Draw once levelUpDisplayTime seconds have passed since
             // the level-up.
             if (leveledUp)
             {
@@ -1362,7 +1352,7 @@ namespace Bias
                 DrawUtil.drawCentredText("Click anywhere inside the border of your influence", new Vector2(graphicsWidth / 2, graphicsHeight / 2 + 60), Color.White,font20);
                 DateTime now = DateTime.Now;
                 double display = (now - leveledUpTime).TotalSeconds;
-                if (display > leveUpDisplayTime)
+                if (display > levelUpDisplayTime)
                 {
                     leveledUp = false;
                 }
@@ -1390,11 +1380,9 @@ namespace Bias
         public void drawFood(ResourceManager resourceManager)
         {
 
-            DateTime before = DateTime.Now;
-
             float camX = camera.X * camera.zoom;
             float camY = camera.Y * camera.zoom;
-            float sizeX = 15 * camera.zoom;
+            float sizeX = Resource.width * camera.zoom;
 
             foreach (System.Collections.DictionaryEntry r in resourceManager.resources)
             {
@@ -1411,8 +1399,6 @@ namespace Bias
                             spriteBatch.Draw(texture, new Vector2(posX, posY), null, res.colour, 0, Vector2.Zero, sizeX, SpriteEffects.None, 0);
                         }
             }
-
-            DateTime after = DateTime.Now;
 
         }
 

@@ -179,10 +179,8 @@ namespace Bias
         /// </summary>
         public static int getNumber(int start, int end, int number)
         {
-            float startConv = (float)start;
-            float endConv = (float)end;
-            float numberConv = (float)number - start;
-            float answer = ((float)(numberConv) / (endConv - startConv)) * 255;
+            float numberConv = number - start;
+            float answer = (numberConv / (end - start)) * 255;
             return (int)Math.Floor(answer);
         } 
 
