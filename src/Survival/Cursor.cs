@@ -46,7 +46,7 @@ namespace Survival
         {
             // The inverse view matrix turns the mouse position on screen into world coordinates,
             // so aiming still works after the camera moves.
-            Position = Vector2.Transform(new Vector2((float)Input.mouseStateCurrent.X, (float)Input.mouseStateCurrent.Y), Matrix.Invert(Survival.Game.Camera.viewMatrix));
+            Position = Vector2.Transform(new Vector2(Input.mouseStateCurrent.X, Input.mouseStateCurrent.Y), Matrix.Invert(Survival.Game.Camera.viewMatrix));
         }
 
         public void Draw(SpriteBatch spriteBatch)

@@ -20,13 +20,8 @@ namespace Survival
             using StreamReader stream = new StreamReader("highscore");
 
             string hsString = stream.ReadToEnd();
-            string hsStringRdy = String.Empty;
-            for (int i = 0; i < hsString.Length; i++)
-            {
-                hsStringRdy += hsString[i];
-            }
 
-            string[] hsStringRdyArr = hsStringRdy.Split(new char[] { '&' });
+            string[] hsStringRdyArr = hsString.Split(new char[] { '&' });
             // Expects at least three records; fewer records or fields throw.
             for (int i = 0; i < 3; i++)
             {
@@ -39,8 +34,6 @@ namespace Survival
                 HighScores.Add(tmpScore);
             }
 
-            stream.Dispose();
-
             Logger.LogLine("LOADING HIGHSCORES DONE.");
         }
         public static void Save()
@@ -48,13 +41,8 @@ namespace Survival
             StreamWriter stream = new StreamWriter("highscore");
             
             string hsLine = GetHighScoreLineForFile();
-            string hsLineRdy = String.Empty;
-            for (int i = 0; i < hsLine.Length; i++)
-            {
-                hsLineRdy += hsLine[i];
-            }
 
-            stream.Write(hsLineRdy);
+            stream.Write(hsLine);
             stream.Dispose();
         }
 

@@ -91,9 +91,9 @@ namespace Survival.Menu
                             Text = Text.Remove(Text.Length - 1);
                     }
                     else
-                        if ((int)pressedKeys[0] >= 48 && (int)pressedKeys[0] <= 57)
+                        if (pressedKeys[0] >= Keys.D0 && pressedKeys[0] <= Keys.D9)
                             Text += pressedKeys[0].ToString()[1];
-                        else if ((int)pressedKeys[0] >= 96 && (int)pressedKeys[0] <= 105)
+                        else if (pressedKeys[0] >= Keys.NumPad0 && pressedKeys[0] <= Keys.NumPad9)
                             Text += pressedKeys[0].ToString()[6];
                         // Only letters have one-character names; other keys add nothing.
                         else if (pressedKeys[0].ToString().Length == 1)
@@ -112,7 +112,7 @@ namespace Survival.Menu
         {
             // The hit test uses the full background width, which is wider than the button hit
             // test.
-            if (CollisionDedector.isColliding(this.Position, cursor.Position, (int) BgRect.Width))
+            if (CollisionDedector.isColliding(this.Position, cursor.Position, BgRect.Width))
             {
                 State = GameTextBoxState.MouseOn;
                 if (Input.mouseStateCurrent.LeftButton == ButtonState.Pressed)

@@ -194,7 +194,7 @@ namespace Survival.Menu
             }
             HighScoresLabel.Update(HighScoresPanelActive);
             
-            //Credits Panel UPTDATE
+            //Credits Panel UPDATE
             if (CreditsLabel.Enabled == true)
             {
                 CreditsLabel.Position.Y -= 1;

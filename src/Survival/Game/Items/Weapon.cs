@@ -169,7 +169,7 @@ namespace Survival.Game.Items
         {
             // A negative X origin draws the gun ahead of the player's centre, a quarter of its
             // width out.
-            Origin = new Vector2((float)(-Texture.Width / 4), (float)(Texture.Height / 2));
+            Origin = new Vector2(-Texture.Width / 4, Texture.Height / 2);
         }
         void UpdatePosition(Vector2 playerPosition)
         {

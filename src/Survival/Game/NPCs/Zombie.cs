@@ -115,14 +115,14 @@ namespace Survival.Game.NPCs
         /// Sets both current and maximum health, so a zombie always starts at full health.
         /// </summary>
         public void SetProperties(float attack, int attackDelay, float health,
-            float speed, Vector2 Position)
+            float speed, Vector2 position)
         {
             this.Attack = attack;
             this.AttackDelay = attackDelay;
             this.CurrentHealth = health;
             this.Health = health;
             this.Speed = speed;
-            this.Position = Position;
+            this.Position = position;
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace Survival.Game.NPCs
         private void UpdatePosition(Vector2 playerPosition)
         {
             // Unit vector along Angle; speed is applied per frame, not per millisecond.
-            Direction = new Vector2(Vector2.One.X * (float)Math.Cos(Angle), Vector2.One.Y * (float)Math.Sin(Angle));
+            Direction = new Vector2((float)Math.Cos(Angle), (float)Math.Sin(Angle));
             if (MovementState != ZombieMovementState.Stopping)
                 Position += Direction * Speed;
 

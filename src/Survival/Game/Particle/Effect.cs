@@ -2,6 +2,8 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using ProjectMercury;
+using ProjectMercury.Emitters;
+using ProjectMercury.Modifiers;
 using ProjectMercury.Renderers;
 
 namespace Survival.Game.Particle
@@ -38,7 +40,7 @@ namespace Survival.Game.Particle
         public void TriggerForBlood(Vector2 position, float angle, float force, Matrix viewMatrix)
         {
             // Make the particle bleed forward with force
-            (((particleEffect as System.Collections.Generic.List<ProjectMercury.Emitters.Emitter>)[0] as ProjectMercury.Emitters.LineEmitter).Modifiers [0] as ProjectMercury.Modifiers.ForceInterpolatorModifier).MiddleForce = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * force;
+            ((particleEffect[0] as LineEmitter).Modifiers[0] as ForceInterpolatorModifier).MiddleForce = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * force;
 
             // Fire blood here
             particleEffect.Trigger(Vector2.Transform(position, viewMatrix));
@@ -49,7 +51,7 @@ namespace Survival.Game.Particle
         /// </summary>
         public void TriggerForBulletTrail(Vector2 position, float angle, Matrix viewMatrix)
         {
-            ((particleEffect as System.Collections.Generic.List<ProjectMercury.Emitters.Emitter>)[0] as ProjectMercury.Emitters.LineEmitter).Angle = angle;
+            (particleEffect[0] as LineEmitter).Angle = angle;
 
             // The world position is moved into screen space through the view matrix.
             particleEffect.Trigger(Vector2.Transform(position, viewMatrix));
