@@ -18,7 +18,7 @@ namespace Survival
     {
         LinkedList<Enemy> enemies = new LinkedList<Enemy>();
         CCSprite me;
-        int r = 15;
+        int hitRadius = 15;
 
         SizeF size;
         /// <summary>
@@ -54,10 +54,10 @@ namespace Survival
             AddChild(timeLabel);
 
             Random rand = new Random();
-            int a = rand.Next();
+            int roll = rand.Next();
             // Each of these three branches fires for about 1 start in 100 while no other box is
             // showing. Play then waits for the box's callback instead of starting here.
-            if (a % 100 == 0 && !Guide.IsVisible)
+            if (roll % 100 == 0 && !Guide.IsVisible)
             {
                 List<String> buttons = new List<string>();
                 buttons.Add("Go Now");
@@ -68,7 +68,7 @@ namespace Survival
                 }
                 marketPlaceIndex = 0;
             }
-            else if (a % 100 == 1 && !Guide.IsVisible)
+            else if (roll % 100 == 1 && !Guide.IsVisible)
             {
                 List<String> buttons = new List<string>();
                 buttons.Add("Go Now");
@@ -79,7 +79,7 @@ namespace Survival
                 }
                 marketPlaceIndex = 1;
             }
-            else if (a % 100 == 2 && !Guide.IsVisible)
+            else if (roll % 100 == 2 && !Guide.IsVisible)
             {
                 List<String> buttons = new List<string>();
                 buttons.Add("Go Now");
@@ -107,11 +107,11 @@ namespace Survival
             }
             else
             {
-                goMarkertPlace();
+                goMarketPlace();
             }
         }
 
-        private void goMarkertPlace()
+        private void goMarketPlace()
         {
             if (marketPlaceIndex == 0)
             {
@@ -416,12 +416,12 @@ namespace Survival
             float myY = me.GetPosition().Y;
 
             // A cheap box test comes first. Only enemies inside the 30x30 square get the
-            // squared-distance check against r² = 225.
-            float regionSizeX1 = myX - r;
-            float regionSizeX2 = myX + r;
-            float regionSizeY1 = myY - r;
-            float regionSizeY2 = myY + r;
-            float power = r*r;
+            // squared-distance check against hitRadius² = 225.
+            float regionSizeX1 = myX - hitRadius;
+            float regionSizeX2 = myX + hitRadius;
+            float regionSizeY1 = myY - hitRadius;
+            float regionSizeY2 = myY + hitRadius;
+            float hitRadiusSquared = hitRadius*hitRadius;
             for (int i = 0; i < enemies.Count; i++)
             {
                 Enemy e = enemies.ElementAt(i);
@@ -438,8 +438,8 @@ namespace Survival
                 }
                 else
                 {
-                    float Ri = (e.X - myX) * (e.X - myX) + (e.Y - myY) * (e.Y - myY);
-                    if (Ri < power)
+                    float distanceSquared = (e.X - myX) * (e.X - myX) + (e.Y - myY) * (e.Y - myY);
+                    if (distanceSquared < hitRadiusSquared)
                     {
                         luckyEnemy = e;
                         EndGame();

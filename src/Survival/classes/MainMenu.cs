@@ -13,7 +13,7 @@ namespace Survival.classes
     /// </summary>
     class MainMenu :CCLayer
     {
-        private Enemy[] enemis;
+        private Enemy[] enemies;
         private SizeF size;
         private CCSprite me;
         private int state;
@@ -65,7 +65,7 @@ namespace Survival.classes
                 if (TextMap.HighScoresMap[i] == 1 && i % 2 == 0)
                     count++;
             }
-            enemis = new Enemy[count];
+            enemies = new Enemy[count];
             Random r = new Random();
             size = CCDirector.sharedDirector.WinSize;
             for(int i=0;i<count;i++)
@@ -75,7 +75,7 @@ namespace Survival.classes
                 // Each enemy starts at a random point inside the window.
                 enm.SetPosition(r.Next((int)size.x),r.Next((int)size.y));
                 enm.SetSpeed(0, 0);
-                enemis[i] = enm;
+                enemies[i] = enm;
                 AddChild(enm);
             }
 
@@ -87,7 +87,7 @@ namespace Survival.classes
             int index = 0;
             for(int i=0;i<TextMap.SurvivalMap.Length;i++)
             {
-                if (TextMap.SurvivalMap[i] != (byte)0)
+                if (TextMap.SurvivalMap[i] != 0)
                 {
                     // i/256 picks a 16-column block, i%16 the column, i/16%16 the row: i = 273
                     // gives block 1, column 1, row 1, so x = orgX + 17*dx, y = orgY + dy.
@@ -96,7 +96,7 @@ namespace Survival.classes
                     // Staggered fly times, 2, 4.5, 6 and 7 s, make the words land one after
                     // another.
                     CCAction action = CCMoveTo.actionWithDuration(flyTime, new PointF(x, y));
-                    enemis[index++].runAction(action);
+                    enemies[index++].runAction(action);
                 }
             }
 
@@ -105,12 +105,12 @@ namespace Survival.classes
             orgY = size.y * 0.4f;
             for (int i = 0; i < TextMap.StartMap.Length; i++)
             {
-                if (TextMap.StartMap[i] != (byte)0 && i % 2 == 0)
+                if (TextMap.StartMap[i] != 0 && i % 2 == 0)
                 {
                     float x = orgX + ((i / 256) * 16) * dx + (i % 16) * dx;
                     float y = orgY + (i / 16 % 16) * dy;
                     CCAction action = CCMoveTo.actionWithDuration(flyTime1, new PointF(x, y));
-                    enemis[index++].runAction(action);
+                    enemies[index++].runAction(action);
                 }
             }
 
@@ -120,12 +120,12 @@ namespace Survival.classes
             dx = 2.38f;
             for (int i = 0; i < TextMap.HighScoresMap.Length; i++)
             {
-                if (TextMap.HighScoresMap[i] != (byte)0 && i % 2 == 0)
+                if (TextMap.HighScoresMap[i] != 0 && i % 2 == 0)
                 {
                     float x = orgX + ((i / 256) * 16) * dx + (i % 16) * dx;
                     float y = orgY + (i / 16 % 16) * dy;
                     CCAction action = CCMoveTo.actionWithDuration(flyTime2, new PointF(x, y));
-                    enemis[index++].runAction(action);
+                    enemies[index++].runAction(action);
                 }
             }
 
@@ -135,12 +135,12 @@ namespace Survival.classes
             dx = 3.6f;
             for (int i = 0; i < TextMap.HelpMap.Length; i++)
             {
-                if (TextMap.HelpMap[i] != (byte)0 && i % 2 == 0)
+                if (TextMap.HelpMap[i] != 0 && i % 2 == 0)
                 {
                     float x = orgX + ((i / 256) * 16) * dx + (i % 16) * dx;
                     float y = orgY + (i / 16 % 16) * dy;
                     CCAction action = CCMoveTo.actionWithDuration(flyTime3, new PointF(x, y));
-                    enemis[index++].runAction(action);
+                    enemies[index++].runAction(action);
                 }
             }
 

@@ -62,10 +62,7 @@ namespace Survival.cocos
         public Vector2 GetPosition()
         {
             PointF point = GetPositionF();
-            float aox = 0;
-            float aoy = 0;
-            Vector2 vec = new Vector2(point.X + aox, point.Y + aoy);
-            return vec;
+            return new Vector2(point.X, point.Y);
         }
 
         public void runAction(CCAction action)
