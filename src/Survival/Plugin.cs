@@ -27,7 +27,7 @@ namespace Survival
 
 
         public bool crossedGateThisCycle;
-        public string gateNameCrossedThiSCycle;
+        public string gateNameCrossedThisCycle;
 
         public string oldDenPosition;
         public string newDenPosition;
@@ -111,7 +111,7 @@ namespace Survival
             if (self.IsStorySession)
             {
                 crossedGateThisCycle = false;
-                gateNameCrossedThiSCycle = null;
+                gateNameCrossedThisCycle = null;
             }
         }
 
@@ -122,7 +122,7 @@ namespace Survival
             crossedGateThisCycle = true;
             // The gate room name identifies which gate was used, so its glyph can be treated
             // differently from the others.
-            gateNameCrossedThiSCycle = reportBackToGate.room.abstractRoom.name;
+            gateNameCrossedThisCycle = reportBackToGate.room.abstractRoom.name;
         }
 
         private void RegionGate_Update(On.RegionGate.orig_Update orig, RegionGate self, bool eu)
@@ -155,7 +155,7 @@ namespace Survival
             {
                 // Only other gates animate their pulse. The gate already crossed keeps a fixed
                 // sinAdder.
-                if (self.gate.room.abstractRoom.name != gateNameCrossedThiSCycle)
+                if (self.gate.room.abstractRoom.name != gateNameCrossedThisCycle)
                 {
                     self.sinAdder += 1f;
                 }
@@ -466,7 +466,7 @@ namespace Survival
             {
                 // Energy goes from 1 at tick 10, to 0.5 at 30, to 0 at 50. Before tick 10 it stays
                 // at 1.
-                for (var i = 0; i < self.karmaSymbols.Count; i++) self.karmaSymbols[i].energy = Mathf.InverseLerp(50, 10, resetKarmaAnimation);
+                for (var i = 0; i < self.karmaSymbols.Count; i++) self.karmaSymbols[i].energy = Mathf.InverseLerp(animFadeOutEnd, animFadeOutStart, resetKarmaAnimation);
                 self.selectionGlow = Custom.LerpAndTick(self.selectionGlow, 0f, 0.2f, 0.0125f);
             }
             else if (resetKarmaAnimation < animFadeInStart)
@@ -482,7 +482,7 @@ namespace Survival
             {
                 for (var i = 0; i < self.karmaSymbols.Count; i++) self.karmaSymbols[i].energy = Mathf.InverseLerp(animFadeInStart, animFadeInEnd, resetKarmaAnimation);
 
-                float t = Mathf.InverseLerp(60, 100, resetKarmaAnimation);
+                float t = Mathf.InverseLerp(animFadeInStart, animFadeInEnd, resetKarmaAnimation);
                 // With t to the 5th power, the glow stays low for most of the fade-in and peaks at
                 // 0.4 when t is about 0.87 (around tick 95). It is back to 0 at tick 100.
                 self.selectionGlow = Mathf.Sin(Mathf.Pow(t, 5f) * Mathf.PI) * 0.4f;
